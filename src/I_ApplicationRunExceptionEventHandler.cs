@@ -1,0 +1,13 @@
+namespace lorrevia.com.Bridge.Common
+{
+	/// <summary>
+	/// アプリケーション Run メソッド呼び出し内例外イベントを処理するメソッドを表します。
+	/// </summary>
+	/// <param name="sender">
+	/// イベントの送信元。
+	/// </param>
+	/// <param name="e">
+	/// イベント データを格納している EventArgs。
+	/// </param>
+	public delegate void ApplicationRunExceptionEventHandler(object sender, ApplicationRunExceptionEventArgs e);
+}
