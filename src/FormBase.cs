@@ -1025,8 +1025,8 @@ namespace lorrevia.com.Bridge.Common
         }
         // Each entry is keyed by m_FormName, so list layouts follow the same sharing rule as the
         // form keys.
-        ListViewData ListViewData = new ListViewData(m_FormName, TargetListView);
-        inListViewDataStreamer(inRegBase, ListViewData);
+        ListViewData sListViewData = new ListViewData(m_FormName, TargetListView);
+        inListViewDataStreamer(inRegBase, sListViewData);
       }
     }
     #endregion
