@@ -40,33 +40,40 @@ namespace lorrevia.com.Bridge.Windows
             Rect rectWithBorder;
             Rect rectWithoutBorder;
             IntPtr hdcWindow = GetWindowDC(WindowHandle);
-            // With desktop composition the window rect includes invisible resize borders; the
-            // extended frame bounds give the visible frame, so the bitmap is sized from it.
-            DwmGetWindowAttribute(WindowHandle, DWMWA_EXTENDED_FRAME_BOUNDS, out rectWithBorder,
-                Marshal.SizeOf(typeof(Rect)));
-            GetWindowRect(WindowHandle, out rectWithoutBorder);
-            // BitBlt reads from the whole-window DC, whose origin is the GetWindowRect corner, so
-            // the visible frame starts at this offset. Example: frame left 108, window left 100
-            // gives xOffset 8.
-            int xOffset = rectWithBorder.left - rectWithoutBorder.left;
-            int yOffset = rectWithBorder.top - rectWithoutBorder.top;
+            try
+            {
+                // With desktop composition the window rect includes invisible resize borders; the
+                // extended frame bounds give the visible frame, so the bitmap is sized from it.
+                DwmGetWindowAttribute(WindowHandle, DWMWA_EXTENDED_FRAME_BOUNDS, out rectWithBorder,
+                    Marshal.SizeOf(typeof(Rect)));
+                GetWindowRect(WindowHandle, out rectWithoutBorder);
+                // BitBlt reads from the whole-window DC, whose origin is the GetWindowRect corner, so
+                // the visible frame starts at this offset. Example: frame left 108, window left 100
+                // gives xOffset 8.
+                int xOffset = rectWithBorder.left - rectWithoutBorder.left;
+                int yOffset = rectWithBorder.top - rectWithoutBorder.top;
 
-            // Width and height must be positive; a zero-size frame makes the Bitmap constructor
-            // throw.
-            Bitmap bmp = new Bitmap(rectWithBorder.right - rectWithBorder.left, rectWithBorder.bottom - rectWithBorder.top);
-            Graphics gfxBmp = Graphics.FromImage(bmp);
-            IntPtr hdcBitmap = gfxBmp.GetHdc();
+                // Width and height must be positive; a zero-size frame makes the Bitmap constructor
+                // throw.
+                Bitmap bmp = new Bitmap(rectWithBorder.right - rectWithBorder.left, rectWithBorder.bottom - rectWithBorder.top);
+                using (Graphics gfxBmp = Graphics.FromImage(bmp))
+                {
+                    IntPtr hdcBitmap = gfxBmp.GetHdc();
 
-            BitBlt(hdcBitmap, 0, 0, bmp.Width, bmp.Height, hdcWindow, xOffset, yOffset, SRCCOPY);
+                    BitBlt(hdcBitmap, 0, 0, bmp.Width, bmp.Height, hdcWindow, xOffset, yOffset, SRCCOPY);
 
-            // The HDC must be released before the Graphics is disposed or the bitmap is used
-            // again.
-            gfxBmp.ReleaseHdc(hdcBitmap);
-            gfxBmp.Dispose();
-            // Each window DC obtained with GetWindowDC needs exactly one ReleaseDC.
-            ReleaseDC(WindowHandle, hdcWindow);
-            // The caller owns the returned bitmap and must dispose it.
-            return bmp;
+                    // The HDC must be released before the Graphics is disposed or the bitmap is used
+                    // again.
+                    gfxBmp.ReleaseHdc(hdcBitmap);
+                }
+                // The caller owns the returned bitmap and must dispose it.
+                return bmp;
+            }
+            finally
+            {
+                // Each window DC obtained with GetWindowDC needs exactly one ReleaseDC.
+                ReleaseDC(WindowHandle, hdcWindow);
+            }
         }
 
         public static void SaveBitmap2Jpeg(Bitmap inBitmap, string inSaveJpegFilePath)
@@ -76,8 +83,10 @@ namespace lorrevia.com.Bridge.Windows
 
         public static void SaveActiveWindow(string inSaveJpegFilePath)
         {
-            // The captured bitmap is not disposed here, so its GDI memory waits for finalization.
-            ScreenShot.GetActiveWindow().Save(inSaveJpegFilePath,System.Drawing.Imaging.ImageFormat.Jpeg);
+            using (Bitmap bmp = ScreenShot.GetActiveWindow())
+            {
+                bmp.Save(inSaveJpegFilePath,System.Drawing.Imaging.ImageFormat.Jpeg);
+            }
         }
     }
 }
