@@ -1,4 +1,4 @@
-using ScreenDataSystem = System.Windows.Forms.Screen;
+using System.Windows.Forms;
 
 namespace lorrevia.com.Bridge.Common
 {
@@ -7,7 +7,7 @@ namespace lorrevia.com.Bridge.Common
 	/// </summary>
 	public class ScreenData
 	{
-		private ScreenDataSystem m_Screen = null;
+		private Screen m_Screen = null;
 		private string m_DeviceName = string.Empty;
 		private bool m_Primary = false;
 		private int m_Top = 0;
@@ -20,7 +20,7 @@ namespace lorrevia.com.Bridge.Common
 		/// <summary>
 		/// スクリーンを取得する。
 		/// </summary>
-		public ScreenDataSystem Screen
+		public Screen Screen
 		{
 			get
 			{
@@ -115,7 +115,7 @@ namespace lorrevia.com.Bridge.Common
 		/// <param name="inScreen">
 		/// スクリーン。
 		/// </param>
-		public ScreenData(ScreenDataSystem inScreen)
+		public ScreenData(Screen inScreen)
 		{
 			//	プロパティの設定。
 			this.m_Screen = inScreen;
@@ -177,9 +177,9 @@ namespace lorrevia.com.Bridge.Common
 			this.m_Screen = FindScreen();
 		}
 
-		private ScreenDataSystem FindScreen()
+		private Screen FindScreen()
 		{
-			foreach (ScreenDataSystem wkScreen in ScreenDataSystem.AllScreens)
+			foreach (Screen wkScreen in Screen.AllScreens)
 			{
 				ScreenData wkScreenData = new ScreenData(wkScreen);
 				// Every field must match, so the same device with a moved or resized work area
