@@ -37,25 +37,25 @@ namespace lorrevia.com.Bridge.Windows
         public static Bitmap GetActiveWindow()
         {
             IntPtr WindowHandle = GetForegroundWindow();
-            Rect rectWithBorder;
-            Rect rectWithoutBorder;
+            Rect rectFrame;
+            Rect rectWindow;
             IntPtr hdcWindow = GetWindowDC(WindowHandle);
             try
             {
                 // With desktop composition the window rect includes invisible resize borders; the
                 // extended frame bounds give the visible frame, so the bitmap is sized from it.
-                DwmGetWindowAttribute(WindowHandle, DWMWA_EXTENDED_FRAME_BOUNDS, out rectWithBorder,
+                DwmGetWindowAttribute(WindowHandle, DWMWA_EXTENDED_FRAME_BOUNDS, out rectFrame,
                     Marshal.SizeOf(typeof(Rect)));
-                GetWindowRect(WindowHandle, out rectWithoutBorder);
+                GetWindowRect(WindowHandle, out rectWindow);
                 // BitBlt reads from the whole-window DC, whose origin is the GetWindowRect corner, so
                 // the visible frame starts at this offset. Example: frame left 108, window left 100
                 // gives xOffset 8.
-                int xOffset = rectWithBorder.left - rectWithoutBorder.left;
-                int yOffset = rectWithBorder.top - rectWithoutBorder.top;
+                int xOffset = rectFrame.left - rectWindow.left;
+                int yOffset = rectFrame.top - rectWindow.top;
 
                 // Width and height must be positive; a zero-size frame makes the Bitmap constructor
                 // throw.
-                Bitmap bmp = new Bitmap(rectWithBorder.right - rectWithBorder.left, rectWithBorder.bottom - rectWithBorder.top);
+                Bitmap bmp = new Bitmap(rectFrame.right - rectFrame.left, rectFrame.bottom - rectFrame.top);
                 using (Graphics gfxBmp = Graphics.FromImage(bmp))
                 {
                     IntPtr hdcBitmap = gfxBmp.GetHdc();
