@@ -915,8 +915,7 @@ namespace lorrevia.com.Bridge.Common
         }
         else if (TargetControl is ListView)
         {
-          ListView TargetListView = (ListView)TargetControl;
-          inListViewList.Add(TargetListView);
+          inListViewList.Add((ListView)TargetControl);
         }
       }
     }
