@@ -82,7 +82,7 @@ namespace lorrevia.com.Bridge.Common
     /// </summary>
     public string ResourceName { get { return s_MyResource.ResourceName; } }
     #endregion
-    #region 拡張plugin
+    #region 未処理例外
     private static void OnUnhandledException(object sender, UnhandledExceptionEventArgs args)
     {
       // Unhandled exceptions are written to the event log with code 999, and nothing is shown to
