@@ -1410,9 +1410,9 @@ namespace lorrevia.com.Bridge.Common
       // Stored while the hook runs, so an exception thrown by the hook is reported as
       // BeforeException. IsError turns the result into BeforeError and stops the start.
       m_CurrentApplicationResult = ApplicationResult.BeforeException;
-      ApplicationRunBeforeEventArgs EventArgs = new ApplicationRunBeforeEventArgs();
-      ApplicationRunBeforeEvent(this, EventArgs);
-      if (EventArgs.IsError)
+      ApplicationRunBeforeEventArgs sEventArgs = new ApplicationRunBeforeEventArgs();
+      ApplicationRunBeforeEvent(this, sEventArgs);
+      if (sEventArgs.IsError)
       {
         m_CurrentApplicationResult = ApplicationResult.BeforeError;
         return false;
